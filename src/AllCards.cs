@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using System.IO;
+using DG.Tweening;
+using System;
+
+public class AllCards : SingletonMono<AllCards>
+{
+    public List<Card> cardList = new List<Card>();
+
+    public void Init()
+    {
+        // Only a non-empty list skips loading, so an empty table is reread on every call.
+        if (cardList.Count == 0)
+        {
+            GetCards();
+        }
+    }
+
+    public void GetCards()
+    {
+        // Rows split on '\n' only, so a trailing '\r' stays in the type field.
+        string[] strings = System.IO.File.ReadAllText(Application.dataPath + "/csv/card.csv", System.Text.Encoding.Default).Split('\n');
+        foreach (string str in strings)
+        {
+            string[] s = str.Split(',');
+            // A row starting "#" or an empty first field is skipped; short rows or bad numbers
+            // throw.
+            if (s[0] == "#" || s[0] == "")
+            {
+                continue;
+            }
+            string name = s[0];
+            int idx = int.Parse(s[1]);
+            string pic = s[2];
+            int aggro = int.Parse(s[3]);
+            int health = int.Parse(s[4]);
+            string type = s[5];
+            Card card = new Card(name, idx, pic, aggro, health, type);
+            cardList.Add(card);
+        }
+    }
+}

@@ -8,7 +8,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using System.IO;
-using MainModel;
 
 public class btn_endgame : MonoBehaviour
 {

@@ -102,14 +102,22 @@ public static class Host
     static void Press()
     {
         Input.SetMouse(true, true);
-        Engine.Frame(Step);
+        Frame();
         Input.SetMouse(false, false);
+    }
+
+    /// <summary>One frame, and one more when it loaded a scene, so that the new scene has started.</summary>
+    static void Frame()
+    {
+        int loads = Engine.SceneLoads;
+        Engine.Frame(Step);
+        if (Engine.SceneLoads != loads) Engine.Frame(Step);
     }
 
     public static void Hover(string path)
     {
         PointAt(path);
-        Engine.Frame(Step);
+        Frame();
     }
 
     /// <summary>Presses the mouse on the object for one frame, then clicks the nearest interactable Button at or above it.</summary>
@@ -119,7 +127,7 @@ public static class Host
         Press();
         var button = WithParents(top).Select(o => o.GetComponent<Button>()).FirstOrDefault(b => b);
         if (button && button.interactable) button.onClick.Invoke();
-        Engine.Frame(Step);
+        Frame();
     }
 
     /// <summary>Presses on the object for one frame, then drags it to X Y and lets go.</summary>
@@ -137,12 +145,12 @@ public static class Host
             Send<IDragHandler>(new[] { target }, h => h.OnDrag(data));
             Send<IEndDragHandler>(new[] { target }, h => h.OnEndDrag(data));
         }
-        Engine.Frame(Step);
+        Frame();
     }
 
     public static void Wait(float seconds)
     {
-        for (int i = 0; i < Math.Max(1, (int)Math.Ceiling(seconds / Step - 1e-6)); i++) Engine.Frame(Step);
+        for (int i = 0; i < Math.Max(1, (int)Math.Ceiling(seconds / Step - 1e-6)); i++) Frame();
     }
 
     /// <summary>The screen as text: one line per object under the path, or under every root.</summary>

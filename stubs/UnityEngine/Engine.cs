@@ -24,8 +24,9 @@ namespace UnityEngine
         /// <summary>The objects at the top of the hierarchy, in order.</summary>
         public static IEnumerable<Transform> Roots => roots.ToList();
 
-        /// <summary>The scene loaded last.</summary>
+        /// <summary>The scene loaded last, and how many loads there have been.</summary>
         public static string Scene { get; private set; }
+        public static int SceneLoads { get; private set; }
 
         /// <summary>Builds objects outside every scene, as prefabs are: never found, run or unloaded.</summary>
         public static T Asset<T>(Func<T> build)
@@ -141,6 +142,7 @@ namespace UnityEngine
         {
             foreach (var root in roots.Where(r => !r.persistent).ToList()) Kill(root.gameObject);
             Scene = name;
+            SceneLoads++;
             if (Scenes.TryGetValue(name, out var build)) build();
             else Console.WriteLine($"Scene '{name}' couldn't be loaded because it has not been added to the build settings.");
         }

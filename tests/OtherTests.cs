@@ -30,13 +30,6 @@ public class OtherTests : Play
         Assert.True(Application.quitRequested);
     }
 
-    /// <summary>The prototype's card: its type and value, read from its picture's name.</summary>
-    static (string type, int value) Proto(int card)
-    {
-        var name = Find(card.ToString()).GetComponent<SpriteRenderer>().sprite.name.Split('_');
-        return (name[0], int.Parse(name[1]));
-    }
-
     [Fact]
     public void Prototype_battle_plays_one_selected_card_then_waits_for_a_discard()
     {

@@ -72,6 +72,13 @@ public abstract class Play : IDisposable
 
     protected static CreateCard Dealer => Find("FaPai").GetComponent<CreateCard>();
 
+    /// <summary>The prototype's card: its type and value, read from its picture's name.</summary>
+    protected static (string type, int value) Proto(int card)
+    {
+        var name = Find(card.ToString()).GetComponent<SpriteRenderer>().sprite.name.Split('_');
+        return (name[0], int.Parse(name[1]));
+    }
+
     /// <summary>The first and second numbers of a label such as "7/20".</summary>
     protected static (int, int) Pair(string path)
     {

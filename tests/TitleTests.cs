@@ -56,6 +56,11 @@ public class TitleTests : Play
         Assert.Equal("90,4,3,20,20,0,4,1", Read("data.csv"));
         Assert.Equal("1,2\n2,3\n3,6\n", Read("event.csv").TrimStart('\uFEFF'));
         Assert.Equal("0,151,-151", Read("cPosition.csv").TrimStart('\uFEFF'));
+        Host.Start("1");
+        Host.Click("Canvas/btn_Continue");
+        Assert.Equal("90", Label("Canvas/Text-金币"));
+        Assert.Equal("剩余事件：3", Label("Canvas/Text-剩余事件"));
+        Assert.Equal(new Vector3(-151, 42, 0), Position("Canvas/eventPool/3"));
     }
 
     [Fact]

@@ -21,7 +21,7 @@ public class OtherTests : Play
         Assert.Equal(Vector3.one, Scale("Canvas/btn-quit"));
         Host.Click("Canvas/btn-again");
         Assert.Equal("1", Engine.Scene);
-        Assert.False(new[] { "4.csv", "data.csv", "event.csv", "cPosition.csv", "playerCards.csv" }.Any(Saved));
+        Assert.DoesNotContain(new[] { "4.csv", "data.csv", "event.csv", "cPosition.csv", "playerCards.csv" }, Saved);
         Assert.Null(Find("MainModel"));
         Write("data.csv", "");
         Host.Start("end");

@@ -25,7 +25,7 @@ public class TitleTests : Play
         Assert.Equal(7, MainModel.Data.Coins);
         Host.Click("Canvas/btn_Start");
         Assert.Equal("2", Engine.Scene);
-        Assert.False(new[] { "3.csv", "data.csv", "event.csv", "cPosition.csv", "playerCards.csv" }.Any(Saved));
+        Assert.DoesNotContain(new[] { "3.csv", "data.csv", "event.csv", "cPosition.csv", "playerCards.csv" }, Saved);
         Assert.Null(Find("MainModel"));
         Assert.Equal(100, MainModel.Data.Coins);
         Assert.Equal(15, MainModel.Data.eventList.Count);

@@ -53,6 +53,14 @@ static class Scenes
         return go;
     }
 
+    /// <summary>A button carrying the script T, whose click calls the given handler of it.</summary>
+    static GameObject Btn<T>(GameObject parent, string name, string caption, Func<T, UnityAction> click) where T : Component
+    {
+        var go = Btn(parent, name, caption, typeof(T));
+        OnClick(go, click(go.GetComponent<T>()));
+        return go;
+    }
+
     static void OnClick(GameObject button, UnityAction action) => button.GetComponent<Button>().onClick.AddListener(action);
 
     static GameObject Bar(GameObject parent, string name, string bar)
@@ -73,11 +81,9 @@ static class Scenes
 
     static void Close(GameObject parent, string name, GameObject panel, GameObject black, Func<btn_EventClose, UnityAction> handler)
     {
-        var button = Btn(parent, name, "关闭", typeof(btn_EventClose));
-        var close = button.GetComponent<btn_EventClose>();
+        var close = Btn(parent, name, "关闭", handler).GetComponent<btn_EventClose>();
         close.myEvent = (RectTransform)panel.transform;
         close.black = (RectTransform)black.transform;
-        OnClick(button, handler(close));
     }
 
     static Sprite[] Frames() => new[] { Resources.Load<Sprite>("pic/frame_0"), Resources.Load<Sprite>("pic/frame_1") };
@@ -100,12 +106,9 @@ static class Scenes
     {
         var root = At(Node(null, "event"), 0, 0, 0.5f);
         Node(root, "event_image", typeof(Image));
-        var open = Btn(root, "btn_Event", "", typeof(Btn_Event));
-        open.GetComponent<Btn_Event>().cardPrefab = cardPrefab;
-        OnClick(open, open.GetComponent<Btn_Event>().chooseEvent);
+        Btn<Btn_Event>(root, "btn_Event", "", c => c.chooseEvent).GetComponent<Btn_Event>().cardPrefab = cardPrefab;
         Label(root, "Text-Event");
-        var close = Btn(root, "btn_Close", "关闭", typeof(event_Control));
-        OnClick(close, close.GetComponent<event_Control>().mydestroyEvent);
+        Btn<event_Control>(root, "btn_Close", "关闭", c => c.mydestroyEvent);
         return root;
     }
 
@@ -114,12 +117,9 @@ static class Scenes
     static void Title()
     {
         var canvas = Canvas();
-        var start = At(Btn(canvas, "btn_Start", "开始游戏", typeof(btn_Start)), 0, 40, 0.35f);
-        OnClick(start, start.GetComponent<btn_Start>().goto1);
-        var resume = At(Btn(canvas, "btn_Continue", "继续游戏", typeof(btn_Start)), 0, -20, 0);
-        OnClick(resume, resume.GetComponent<btn_Start>().btnContinue);
-        var exit = At(Btn(canvas, "btn_Exit", "退出游戏", typeof(btn_Exit)), 0, -80, 0.35f);
-        OnClick(exit, exit.GetComponent<btn_Exit>().exit);
+        At(Btn<btn_Start>(canvas, "btn_Start", "开始游戏", c => c.goto1), 0, 40, 0.35f);
+        At(Btn<btn_Start>(canvas, "btn_Continue", "继续游戏", c => c.btnContinue), 0, -20, 0);
+        At(Btn<btn_Exit>(canvas, "btn_Exit", "退出游戏", c => c.exit), 0, -80, 0.35f);
         var music = new GameObject("Music") { tag = "music" };
         music.AddComponent<AudioSource>();
         music.AddComponent<Music>();
@@ -145,8 +145,7 @@ static class Scenes
         deal.sprites = Frames();
         deal.cardPrefab = cardPrefab;
         OnClick(draw, deal.Init);
-        var back = At(Btn(canvas, "btn_Return", "返回", typeof(btn_Return)), -250, -200, 0.3f);
-        OnClick(back, back.GetComponent<btn_Return>().goto1);
+        At(Btn<btn_Return>(canvas, "btn_Return", "返回", c => c.goto1), -250, -200, 0.3f);
         var bug = At(new GameObject("bug", typeof(SpriteRenderer)), -12, 0);
         var intro = new GameObject("Scene2").AddComponent<Scene2>();
         intro.mytext = text.GetComponent<Text>();
@@ -176,36 +175,35 @@ static class Scenes
         deck.black = (RectTransform)black.transform;
         OnClick(deck.gameObject, deck.ShowCardTesk);
         Close(deckPanel, "btn_Close", deckPanel, black, c => c.myClose);
-        var back = Btn(canvas, "btn_return1", "返回标题", typeof(btn_return1));
-        OnClick(back, back.GetComponent<btn_return1>().return1);
+        Btn<btn_return1>(canvas, "btn_return1", "返回标题", c => c.return1);
 
         Label(At(Node(Node(canvas, "Event-生命之泉"), "health_tips", typeof(Image)), 0, 0, 0), "Text", "生命值已回满");
 
         var shop = At(Node(canvas, "Event-商店", typeof(Image)), 0, 500);
-        OnClick(Btn(shop, "Btn-1", "0", typeof(Btn_buy1)), shop.transform.Find("Btn-1").GetComponent<Btn_buy1>().buy1);
-        OnClick(Btn(shop, "Btn-2", "0", typeof(Btn_buy2)), shop.transform.Find("Btn-2").GetComponent<Btn_buy2>().buy2);
-        OnClick(Btn(shop, "Btn-3", "0", typeof(Btn_buy3)), shop.transform.Find("Btn-3").GetComponent<Btn_buy3>().buy3);
+        Btn<Btn_buy1>(shop, "Btn-1", "0", c => c.buy1);
+        Btn<Btn_buy2>(shop, "Btn-2", "0", c => c.buy2);
+        Btn<Btn_buy3>(shop, "Btn-3", "0", c => c.buy3);
         Close(shop, "btn_Close", shop, black, c => c.myCloseShanDian);
 
         var chest = At(Node(canvas, "Event-宝箱", typeof(Image)), 0, 500);
-        OnClick(Btn(chest, "btn-get", "拿取", typeof(btn_box1)), chest.transform.Find("btn-get").GetComponent<btn_box1>().GetOne);
-        OnClick(Btn(chest, "btn-rethink", "再想想", typeof(btn_box2)), chest.transform.Find("btn-rethink").GetComponent<btn_box2>().rethink);
+        Btn<btn_box1>(chest, "btn-get", "拿取", c => c.GetOne);
+        Btn<btn_box2>(chest, "btn-rethink", "再想想", c => c.rethink);
 
         var burn = Panel(canvas, "Event-焚场", typeof(delete));
         Node(burn, "Selected");
         var burnTip = At(Node(burn, "tipBox", typeof(Image)), 0, 0, 0);
-        OnClick(Btn(burnTip, "btn-yes", "焚毁", typeof(Delete_Yes)), burnTip.transform.Find("btn-yes").GetComponent<Delete_Yes>().act1);
-        OnClick(Btn(burnTip, "btn-no", "取消", typeof(Delete_No)), burnTip.transform.Find("btn-no").GetComponent<Delete_No>().delete_no);
+        Btn<Delete_Yes>(burnTip, "btn-yes", "焚毁", c => c.act1);
+        Btn<Delete_No>(burnTip, "btn-no", "取消", c => c.delete_no);
         var leaveTip = At(Node(burn, "tipBox_1", typeof(Image)), 0, 0, 0);
-        OnClick(Btn(leaveTip, "btn-yes", "离开", typeof(Delete_Yes)), leaveTip.transform.Find("btn-yes").GetComponent<Delete_Yes>().act2);
-        OnClick(Btn(leaveTip, "btn-no", "取消", typeof(Delete_No)), leaveTip.transform.Find("btn-no").GetComponent<Delete_No>().delete_no);
+        Btn<Delete_Yes>(leaveTip, "btn-yes", "离开", c => c.act2);
+        Btn<Delete_No>(leaveTip, "btn-no", "取消", c => c.delete_no);
         Close(burn, "btn_Close", burn, black, c => c.closeFengchan);
 
         var upgrade = Panel(canvas, "Event-升星池", typeof(upCards));
         Node(upgrade.transform.Find("Scroll View").gameObject, "Selected");
         var upTip = At(Node(upgrade, "tipBox", typeof(Image)), 0, 0, 0);
-        OnClick(Btn(upTip, "btn-yes", "升星", typeof(Delete_Yes)), upTip.transform.Find("btn-yes").GetComponent<Delete_Yes>().act3);
-        OnClick(Btn(upTip, "btn-no", "取消", typeof(Delete_No)), upTip.transform.Find("btn-no").GetComponent<Delete_No>().upCards_no);
+        Btn<Delete_Yes>(upTip, "btn-yes", "升星", c => c.act3);
+        Btn<Delete_No>(upTip, "btn-no", "取消", c => c.upCards_no);
         Label(At(Node(upgrade, "tips", typeof(Image)), 0, 0, 0), "Text");
         Close(upgrade, "btn_Close", upgrade, black, c => c.myCloseStar);
 
@@ -259,8 +257,7 @@ static class Scenes
         OnClick(deck.gameObject, deck.ShowCardTesk);
         // Beside the panel, not in it: CreateCard.Update reads a click two levels below Canvas as a card.
         Close(canvas, "btn_关闭卡牌库", deckPanel, black, c => c.myClose1);
-        var leave = Btn(canvas, "btn_closeFight", "离开战斗", typeof(btn_closeFight));
-        OnClick(leave, leave.GetComponent<btn_closeFight>().closeFight);
+        Btn<btn_closeFight>(canvas, "btn_closeFight", "离开战斗", c => c.closeFight);
 
         new GameObject("getHurt", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().color = new Color(1, 0, 0, 0);
     }
@@ -269,10 +266,8 @@ static class Scenes
     {
         var canvas = Canvas();
         Label(canvas, "Text");
-        var again = At(Btn(canvas, "btn-again", "再来一局", typeof(btn_endgame)), -100, -100, 0);
-        OnClick(again, again.GetComponent<btn_endgame>().btn_again);
-        var quit = At(Btn(canvas, "btn-quit", "退出游戏", typeof(btn_endgame)), 100, -100, 0);
-        OnClick(quit, quit.GetComponent<btn_endgame>().btn_quit);
+        At(Btn<btn_endgame>(canvas, "btn-again", "再来一局", c => c.btn_again), -100, -100, 0);
+        At(Btn<btn_endgame>(canvas, "btn-quit", "退出游戏", c => c.btn_quit), 100, -100, 0);
         new GameObject("End", typeof(End));
     }
 
@@ -287,7 +282,6 @@ static class Scenes
         var discard = At(Btn(canvas, "btn_discard", "弃牌", typeof(btn_discard)), 300, -150);
         discard.GetComponent<Button>().interactable = false;
         OnClick(discard, battle.Discard);
-        var back = At(Btn(canvas, "btn_return", "返回", typeof(switch1)), -300, -150);
-        OnClick(back, back.GetComponent<switch1>().goto1);
+        At(Btn<switch1>(canvas, "btn_return", "返回", c => c.goto1), -300, -150);
     }
 }

@@ -20,11 +20,12 @@ public class AllCards : SingletonMono<AllCards>
 
     public void GetCards()
     {
-        // Rows split on '\n' only, so a trailing '\r' stays in the type field.
+        // Rows split on '\n', and a trailing '\r' is trimmed, so a table saved with "\r\n" reads
+        // the same.
         string[] strings = System.IO.File.ReadAllText(Application.dataPath + "/csv/card.csv", System.Text.Encoding.Default).Split('\n');
         foreach (string str in strings)
         {
-            string[] s = str.Split(',');
+            string[] s = str.TrimEnd('\r').Split(',');
             // A row starting "#" or an empty first field is skipped; short rows or bad numbers
             // throw.
             if (s[0] == "#" || s[0] == "")

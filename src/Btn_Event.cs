@@ -753,7 +753,7 @@ public class Btn_Event : MonoBehaviour {
         string[] btArray = File.ReadAllText(CSVPath_1, Encoding.Default).Split('\n');
         foreach (string pos in btArray)
         {
-            string[] items = pos.Split(',');
+            string[] items = pos.TrimEnd('\r').Split(',');
             // Lines starting with "#" are treated as comments and skipped, as are blank lines.
             if ((items[0] != "#") && (items[0] != ""))
             {

@@ -101,11 +101,11 @@ public class CardTesk : MonoBehaviour
     {
         string[] tempRecords = File.ReadAllText(Application.dataPath + "/playerCards.csv", System.Text.Encoding.Default).Split('\n');
         
-        // Splitting only on '\n' leaves any '\r' at the end of the last field; a row whose first
-        // field is empty, such as after a trailing newline, is skipped.
+        // The '\r' that the save writes before each '\n' is trimmed; a row whose first field is
+        // empty, such as after a trailing newline, is skipped.
         foreach (string tempRecord in tempRecords)
         {
-            string[] strRois = tempRecord.Split(',');
+            string[] strRois = tempRecord.TrimEnd('\r').Split(',');
             if (strRois[0] != "")
             {
                 string _cardType = strRois[0];

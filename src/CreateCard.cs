@@ -1579,7 +1579,7 @@ public class CreateCard : MonoBehaviour
         string[] data = File.ReadAllText(Application.dataPath + "/playerCards.csv",System.Text.Encoding.Default).Split('\n');
         for (int i = 0; i < data.Length; i++)
         {
-            string[] str = data[i].Split(',');
+            string[] str = data[i].TrimEnd('\r').Split(',');
             // Only the first field is checked. A short row with other fields missing would throw
             // on parse.
             if (str[0] != "")

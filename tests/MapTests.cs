@@ -85,6 +85,7 @@ public class MapTests : Play
         Assert.Equal(card, Label("Canvas/Event-宝箱/0/Front/Text-Name"));
         Host.Click("Canvas/Event-宝箱/btn-get");
         Assert.Equal(card, Deck()[1].Split(',')[2]);
+        Assert.DoesNotContain("\r\r", Read("playerCards.csv"));
         Host.Wait(1);
         Assert.Null(Find("Canvas/eventPool/0"));
     }

@@ -14,6 +14,10 @@ public class TitleTests : Play
         Write("playerCards.csv", Card("格挡", 1) + "\r\n");
         Host.Start("1");
         Assert.Equal(new Vector3(0.35f, 0.35f, 1), Scale("Canvas/btn_Continue"));
+        Write("csv/card.csv", Read("csv/card.csv").Replace("\n", "\r\n\r\n"));
+        Host.Start("1");
+        Assert.Equal(55, SingletonMono<AllCards>.Instance.cardList.Count);
+        Assert.DoesNotContain(SingletonMono<AllCards>.Instance.cardList, c => c.cardEffect.EndsWith("\r"));
     }
 
     [Fact]

@@ -1,9 +1,9 @@
 /*
  * Lets the player pick a card in the event view. On a left-click over UI it takes the topmost UI
- * hit and, if that element's grandparent is not named tipBox, stores the grandparent's name as an
- * int in num. It then reads the current event name from a label. If the clicked element is named
- * Energy, it shows the 焚场 tipBox and passes num to that event's Btn_Event.SelectCard. sureDelete
- * later passes the same num to Btn_Event.DeleteCard.
+ * hit and, if that element's grandparent is not named tipBox, reads the current event name from a
+ * label. If the clicked element is named Energy, it stores the grandparent's name, the card's
+ * index, as an int in num, shows the 焚场 tipBox and passes num to that event's
+ * Btn_Event.SelectCard. sureDelete later passes the same num to Btn_Event.DeleteCard.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -37,17 +37,17 @@ public class delete : MonoBehaviour
 
                 // Clicks inside the tipBox itself are skipped, so using its own controls leaves
                 // num unchanged.
-                if (raycastResultList[0].gameObject.transform.parent.parent.name != "tipBox")
+                if (raycastResultList[0].gameObject.transform.parent?.parent?.name != "tipBox")
                 {
                     // Nothing is picked unless this object's local y is exactly 15.
                     if (transform.localPosition.y==15)
                     {
-                        //选择的是需要提升-移除的事件
-                        num = int.Parse(raycastResultList[0].gameObject.transform.parent.parent.name);
                         string s = GameObject.Find("Canvas/记录/theEvent").GetComponent<Text>().text;
 
                         if (raycastResultList[0].gameObject.name == "Energy")
                         {
+                            //选择的是需要提升-移除的事件
+                            num = int.Parse(raycastResultList[0].gameObject.transform.parent.parent.name);
                             GameObject.Find("Canvas/Event-焚场/tipBox").GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
                             GameObject.Find("Canvas/eventPool/"+s+"/btn_Event").GetComponent<Btn_Event>().SelectCard(num);
                         }

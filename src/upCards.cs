@@ -1,6 +1,6 @@
 /*
- * Each frame, a left click over UI is raycast, and the grandparent name of the topmost hit gives a
- * card number stored in num. A click on Energy then selects that card on the current event's
+ * Each frame, a left click over UI is raycast. A click on a card's Energy stores the grandparent
+ * name of the topmost hit, the card number, in num and selects that card on the current event's
  * Btn_Event, and upCard passes the same num to upStar.
  */
 using DG.Tweening;
@@ -47,14 +47,14 @@ public class upCards : MonoBehaviour
             EventSystem.current.RaycastAll(eventData, results);
             // results[0] is the topmost UI hit, and the code only proceeds while this object's
             // local y is exactly 15.
-            if (results[0].gameObject.transform.parent.parent.name!="tipBox"&&this.transform.localPosition.y==15)
+            if (results[0].gameObject.transform.parent?.parent?.name!="tipBox"&&this.transform.localPosition.y==15)
             {
-                // Grandparent names must be integer strings, or int.Parse throws FormatException.
-                num=int.Parse(results[0].gameObject.transform.parent.parent.name);
                 string eventName = GameObject.Find("Canvas/记录/theEvent").GetComponent<Text>().text;
                 // Selection is skipped while tipBox is at full scale (1,1,1).
                 if (results[0].gameObject.name == "Energy" && GameObject.Find("Canvas/Event-升星池/tipBox").GetComponent<RectTransform>().localScale!=new Vector3(1,1,1))
                 {
+                    // Grandparent names must be integer strings, or int.Parse throws FormatException.
+                    num=int.Parse(results[0].gameObject.transform.parent.parent.name);
                     GameObject.Find("Canvas/eventPool/" + eventName + "/btn_Event").GetComponent<Btn_Event>().selectStar(num);
                 }           
              }

@@ -99,6 +99,7 @@ public class MapTests : Play
         Host.Click(Burn + "1/Front/Energy");
         Assert.Equal(Vector3.one, Scale("Canvas/Event-焚场/tipBox"));
         Assert.Equal("祝福", Label("Canvas/Event-焚场/Selected/selected/Front/Text-Name"));
+        Host.Click(Burn + "0/Front/Text-Name");
         Host.Click("Canvas/Event-焚场/tipBox/btn-yes");
         Assert.Equal(new[] { "格挡", "普通攻击" }, Deck().Select(l => l.Split(',')[2]));
         Assert.Equal(2, Children(Burn.TrimEnd('/')));
@@ -123,6 +124,7 @@ public class MapTests : Play
         Host.Click(Upgrade + "Viewport/Content/0/Front/Energy");
         Assert.NotNull(Find(Upgrade + "Selected/0"));
         Assert.Equal(Vector3.one, Scale("Canvas/Event-升星池/tipBox"));
+        Host.Click(Upgrade + "Viewport/Content/1/Front/Text-Name");
         Host.Click("Canvas/Event-升星池/tipBox/btn-yes");
         Assert.Equal(Card("普通攻击", 2).Split(',')[5], Deck()[0].Split(',')[5].Trim());
         Assert.Equal("2", Deck()[0].Split(',')[3]);

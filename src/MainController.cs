@@ -20,9 +20,9 @@ public class MainController : MonoBehaviour
         //表示监听
         MainModel.Data.AddEventListener(UpdateInfo);//传UpdateInfo的时候不用传括号
 
-        // With no saved positions this is a fresh map: children named 0, 1 and 2 are placed at x
-        // -151, 0 and 151.
-        if (MainModel.Data.posList.Count == 0)
+        // With no saved positions and events left this is a fresh map: children named 0, 1 and 2
+        // are placed at x -151, 0 and 151.
+        if (MainModel.Data.posList.Count == 0 && MainModel.Data.eventList.Count > 0)
         {
             CreateAllEvent();
             GameObject.Find("Canvas/eventPool/0").transform.localPosition = new Vector3(-151f, 42.0f, 0);

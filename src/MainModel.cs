@@ -304,17 +304,18 @@ public class MainModel : MonoBehaviour
         }
         //存事件位置
         StringBuilder sb2 = new StringBuilder();//注意区分数量
-        // Writes as many positions as there are events, capped at 3. With no events the file is
-        // empty, and GetCPosition treats that as no positions.
-        if (eventList.Count == 1)
+        // Writes as many positions as Pos recorded, capped at 3: one per event on screen, none on a
+        // run that Pos never saw. Then the file is empty, and GetCPosition treats that as no
+        // positions.
+        if (posList.Count == 1)
         {
             sb2.Append(posList[0]);
         }
-        else if (eventList.Count == 2)
+        else if (posList.Count == 2)
         {
             sb2.Append(posList[0] + "," + posList[1]);
         }
-        else if (eventList.Count >= 3)
+        else if (posList.Count >= 3)
         {
             sb2.Append(posList[0] + "," + posList[1] + "," + posList[2]);
         }

@@ -6,8 +6,8 @@ using UnityEngine.UI;
 public class btn_Exit : MonoBehaviour,IPointerExitHandler,IPointerEnterHandler
 {
     /// <summary>
-    /// Saves before quitting. Pos must already have filled posList, or SaveData throws when it
-    /// indexes positions.
+    /// Saves before quitting. Positions are saved only as far as Pos recorded them; with none, the
+    /// next Continue lays the events out as on a fresh map.
     /// </summary>
     public void exit()
     {

@@ -13,6 +13,10 @@ public abstract class Play : IDisposable
 {
     protected readonly string Dir = Path.Combine(Path.GetTempPath(), "cards-" + Guid.NewGuid().ToString("N"));
     static readonly string[] Table = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "csv", "card.csv"));
+    readonly TextWriter console = Console.Out;
+
+    /// <summary>What the game printed, script exceptions included.</summary>
+    protected readonly StringWriter Log = new StringWriter();
 
     protected Play()
     {
@@ -20,9 +24,14 @@ public abstract class Play : IDisposable
         File.WriteAllLines(Path.Combine(Dir, "csv", "card.csv"), Table);
         Application.dataPath = Dir;
         CreateCard.isNuoHuo = 0;
+        Console.SetOut(Log);
     }
 
-    public void Dispose() => Directory.Delete(Dir, true);
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Directory.Delete(Dir, true);
+    }
 
     protected string Read(string file) => File.ReadAllText(Path.Combine(Dir, file));
     protected bool Saved(string file) => File.Exists(Path.Combine(Dir, file));

@@ -46,11 +46,21 @@ public class TitleTests : Play
         Assert.Equal("剩余：2", Label("Canvas/Text-剩余怪物"));
         Assert.Equal(new Vector3(0, 42, 0), Position("Canvas/eventPool/7"));
         Assert.Equal("宝箱", Label("Canvas/eventPool/9/Text-Event"));
+        Write("event.csv", "");
+        Write("cPosition.csv", "");
+        Host.Start("1");
+        Host.Click("Canvas/btn_Continue");
+        Assert.Equal("剩余事件：0", Label("Canvas/Text-剩余事件"));
+        Assert.DoesNotContain("Exception", Log.ToString());
     }
 
     [Fact]
     public void Save_and_quit_writes_what_continue_reads()
     {
+        Host.Start("1");
+        Host.Click("Canvas/btn_Exit");
+        Assert.True(Application.quitRequested);
+        Assert.Equal("", Read("cPosition.csv").TrimStart('\uFEFF'));
         Saved("90,4,3,20,20,0,4,1", "0,5 1,2 2,3 3,6", Card("格挡", 1));
         Host.Click("Canvas/eventPool/0/btn_Close");
         Host.Click("Canvas/btn_return1");

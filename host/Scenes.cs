@@ -255,8 +255,7 @@ static class Scenes
         deck.cardPrefab = cardPrefab;
         deck.black = (RectTransform)black.transform;
         OnClick(deck.gameObject, deck.ShowCardTesk);
-        // Beside the panel, not in it: CreateCard.Update reads a click two levels below Canvas as a card.
-        Close(canvas, "btn_关闭卡牌库", deckPanel, black, c => c.myClose1);
+        Close(deckPanel, "btn_Close", deckPanel, black, c => c.myClose1);
         Btn<btn_closeFight>(canvas, "btn_closeFight", "离开战斗", c => c.closeFight);
 
         new GameObject("getHurt", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().color = new Color(1, 0, 0, 0);

@@ -77,15 +77,15 @@ public class CreateCard : MonoBehaviour
                 pd2.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
                 List<RaycastResult> results = new List<RaycastResult>();
                 EventSystem.current.RaycastAll(pd2, results);
-                // The raycast hit is a child two levels below the card root, so parent.parent is
+                // A hit on a card is a child two levels below the card root, so parent.parent is
                 // the card root. Its name is the card's index in myCards, as set by createCards
-                // and ChouCards.
-                string name = results[0].gameObject.transform.parent.parent.name;
-                if (name!="对话"&&name!="Canvas")
+                // and ChouCards. A hit with no card of that name in cardPool is not a hand card.
+                string name = results[0].gameObject.transform.parent?.parent?.name;
+                if (name!=null&&name!="对话"&&name!="Canvas")
                 {
                     // A card already under Selected is not moved again, so a second click on it
                     // does nothing.
-                    if (GameObject.Find("Canvas/Selected/" + name) == null)
+                    if (GameObject.Find("Canvas/Selected/" + name) == null && GameObject.Find("Canvas/cardPool/" + name) != null)
                     {
                         // Same eight-transforms-per-card count as in PaiXu. The loop writes the
                         // index of the clicked card among cardPool's children into Text_Layer

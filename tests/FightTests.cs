@@ -110,7 +110,9 @@ public class FightTests : Play
         Host.Click("Canvas/btn_卡牌库");
         Assert.Equal(new Vector3(0, 15, 0), Position("Canvas/Event-卡牌库"));
         Assert.Equal("捣蛋牌", Label("Canvas/Event-卡牌库/Scroll View/Viewport/Content/1/Front/Text-Name"));
-        Host.Click("Canvas/btn_关闭卡牌库");
+        Host.Click("Canvas/Event-卡牌库/btn_Close");
+        Host.Click("Canvas/Text-魔力");
+        Assert.DoesNotContain("Exception", Log.ToString());
         Assert.Equal(0, Children("Canvas/Event-卡牌库/Scroll View/Viewport/Content"));
         Assert.Equal(new Vector3(0, 900, 0), Position("Canvas/turnBlack"));
         Host.Click("Canvas/btn_closeFight");

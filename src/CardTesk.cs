@@ -28,6 +28,11 @@ public class CardTesk : MonoBehaviour
     {
         GameObject[] cards = new GameObject[playerCards.Count];
         GameObject parent_CardPlayer = GameObject.Find("Canvas/Event-卡牌库/Scroll View/Viewport/Content");
+        // Cards left from an earlier open are destroyed, so the grid holds only this deck.
+        for (int i = 0; i < parent_CardPlayer.transform.childCount; i++)
+        {
+            Destroy(parent_CardPlayer.transform.GetChild(i).gameObject);
+        }
         int n = 0;
         // n ends as the row count, count/6 rounded up: 13 cards give 3 rows, 0 cards give 0.
         for (int i = 0; i < playerCards.Count; i++)

@@ -108,6 +108,8 @@ public class FightTests : Play
         Host.Click("Canvas/Btn-Round");
         Host.Wait(1.3f);
         Host.Click("Canvas/btn_卡牌库");
+        Host.Click("Canvas/btn_卡牌库");
+        Assert.Equal(2, Children("Canvas/Event-卡牌库/Scroll View/Viewport/Content"));
         Assert.Equal(new Vector3(0, 15, 0), Position("Canvas/Event-卡牌库"));
         Assert.Equal("捣蛋牌", Label("Canvas/Event-卡牌库/Scroll View/Viewport/Content/1/Front/Text-Name"));
         Host.Click("Canvas/Event-卡牌库/btn_Close");

@@ -170,6 +170,7 @@ public class MapTests : Play
     {
         Saved(Stats, "0,6", Enumerable.Repeat(Card("格挡", 1), 7).ToArray());
         Host.Click("Canvas/btn_卡牌库");
+        Host.Click("Canvas/btn_卡牌库");
         Assert.Equal(new Vector3(0, 15, 0), Position("Canvas/Event-卡牌库"));
         Assert.Equal(7, Children("Canvas/Event-卡牌库/Scroll View/Viewport/Content"));
         Assert.Equal(new Vector3(-180, -47.5f, 0), Position("Canvas/Event-卡牌库/Scroll View/Viewport/Content/6"));

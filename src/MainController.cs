@@ -123,6 +123,12 @@ public class MainController : MonoBehaviour
         }
     }
 
+    // The model outlives this scene, so the listener that Start added goes with this controller.
+    void OnDestroy()
+    {
+        MainModel.Data.RemoveEventListener(UpdateInfo);
+    }
+
     //当model改变的时候调用，改变视图
     public void UpdateInfo(MainModel data)
     {

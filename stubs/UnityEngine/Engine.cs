@@ -127,6 +127,7 @@ namespace UnityEngine
         static void Kill(GameObject go)
         {
             if (go.destroyed) return;
+            foreach (var b in go.GetComponentsInChildren<MonoBehaviour>().Where(behaviours.Contains)) Call(b, "OnDestroy", false);
             go.transform.Detach();
             void Mark(Transform t)
             {
@@ -147,11 +148,14 @@ namespace UnityEngine
             else Console.WriteLine($"Scene '{name}' couldn't be loaded because it has not been added to the build settings.");
         }
 
-        /// <summary>Destroys every object, kept ones too, and clears the clock, input and timers.</summary>
+        /// <summary>
+        /// Destroys every object, kept ones too, as a new start would, with no OnDestroy calls, and
+        /// clears the clock, input and timers.
+        /// </summary>
         public static void Reset()
         {
-            foreach (var root in roots.ToList()) Kill(root.gameObject);
             behaviours.Clear();
+            foreach (var root in roots.ToList()) Kill(root.gameObject);
             invokes.Clear();
             pendingDestroy.Clear();
             pendingScene = null;

@@ -430,7 +430,7 @@ public class Btn_Event : MonoBehaviour {
     public void SelectCard(int num)
     {
 
-        GameObject card = new GameObject();
+        GameObject card;
         GameObject panl = GameObject.Find("Canvas/Event-焚场/Selected");
         Vector3 position = new Vector3(0, 27, 0);
 

@@ -1167,7 +1167,6 @@ public class CreateCard : MonoBehaviour
         // Adds the curse card at cardList index 54 to the deck the hands are drawn from. The card
         // shown here is only a visual that flies to the deck spot and is then destroyed.
         playerCards.Add(cardList[54]);
-        GameObject go2 = new GameObject();
         Vector3 position = new Vector3(0, 0, 0);
         GameObject instence1 = Instantiate(cardPrefab, position, Quaternion.identity);
         instence1.transform.localScale = new Vector3(0.15f, 0.15f, 1);
@@ -1193,7 +1192,6 @@ public class CreateCard : MonoBehaviour
         // Adds the trick card at cardList index 53 to the deck. Both indices depend on the order
         // of the AllCards list.
         playerCards.Add(cardList[53]);
-        GameObject go2 = new GameObject();
         Vector3 position = new Vector3(0, 0, 0);
         GameObject instence1 = Instantiate(cardPrefab, position, Quaternion.identity);
         instence1.transform.localScale = new Vector3(0.15f, 0.15f, 1);

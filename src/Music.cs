@@ -16,14 +16,15 @@ public class Music : MonoBehaviour
 
     private void OnEnable()
     {
-        // Keeps only the first "music" tagged object so the audio that persists across scene loads
-        // is not duplicated when a scene is reloaded.
+        // A reloaded scene's copy destroys itself when another "music" tagged object exists, so the
+        // audio that persists across scene loads is neither duplicated nor restarted, whatever
+        // order the tag search returns.
         GameObject[] objs = GameObject.FindGameObjectsWithTag("music"); //利用标签
         if (objs.Length > 1)//如果已经有声音物体，则销毁新的
         {
             for (int i = 0; i < objs.Length; i++)
             {
-                if (i != 0)
+                if (objs[i] == gameObject)
                 {
                     Destroy(objs[i]);
                 }

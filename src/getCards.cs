@@ -110,7 +110,9 @@ public class getCards : MonoBehaviour ,IPointerEnterHandler,IPointerExitHandler
         // playerCards.csv.
         SaveCSV(csvPath);//存储玩家的cards
         btn_Next.interactable = true;//设置继续按钮可以按
-        // Disabling this button prevents a second deal and also turns off its hover effect.
+        // Disabling this button prevents a second deal and also turns off its hover effect, so the
+        // hover look is dropped first.
+        OnPointerExit(null);
         GetComponent<Button>().interactable = false;
     }
 

@@ -53,7 +53,8 @@ public class upCards : MonoBehaviour
                 // Selection is skipped while tipBox is at full scale (1,1,1).
                 if (results[0].gameObject.name == "Energy" && GameObject.Find("Canvas/Event-升星池/tipBox").GetComponent<RectTransform>().localScale!=new Vector3(1,1,1))
                 {
-                    // Grandparent names must be integer strings, or int.Parse throws FormatException.
+                    // Grandparent names must be integer strings, or int.Parse throws
+                    // FormatException.
                     num=int.Parse(results[0].gameObject.transform.parent.parent.name);
                     GameObject.Find("Canvas/eventPool/" + eventName + "/btn_Event").GetComponent<Btn_Event>().selectStar(num);
                 }           

@@ -32,13 +32,13 @@ public class AllCards : SingletonMono<AllCards>
             {
                 continue;
             }
-            string name = s[0];
-            int idx = int.Parse(s[1]);
-            string pic = s[2];
-            int aggro = int.Parse(s[3]);
-            int health = int.Parse(s[4]);
-            string type = s[5];
-            Card card = new Card(name, idx, pic, aggro, health, type);
+            string cardType = s[0];
+            int id = int.Parse(s[1]);
+            string cardName = s[2];
+            int star = int.Parse(s[3]);
+            int weight = int.Parse(s[4]);
+            string cardEffect = s[5];
+            Card card = new Card(cardType, id, cardName, star, weight, cardEffect);
             cardList.Add(card);
         }
     }

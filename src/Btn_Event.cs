@@ -136,20 +136,20 @@ public class Btn_Event : MonoBehaviour {
     public void GetBaoXiang(string filePath)
     {
         boxList.Clear();
-        string[] btArray = File.ReadAllText(filePath, Encoding.Default).Split('\n');
-        foreach (string pos in btArray)
+        string[] lines = File.ReadAllText(filePath, Encoding.Default).Split('\n');
+        foreach (string line in lines)
         {
-            string[] items = pos.Split(',');
+            string[] items = line.Split(',');
             if (items[0] != "")
             {
-                string st = items[0];
-                int num = int.Parse(items[1]);
-                string na = items[2];
-                int stt = int.Parse(items[3]);
-                int we = int.Parse(items[4]);
-                string effe = items[5];
-                Card PC = new Card(st, num, na, stt, we, effe);
-                boxList.Add(PC);//对象加入容器
+                string cardType = items[0];
+                int id = int.Parse(items[1]);
+                string cardName = items[2];
+                int star = int.Parse(items[3]);
+                int weight = int.Parse(items[4]);
+                string cardEffect = items[5];
+                Card card = new Card(cardType, id, cardName, star, weight, cardEffect);
+                boxList.Add(card);//对象加入容器
             }
         }
     }
@@ -181,20 +181,20 @@ public class Btn_Event : MonoBehaviour {
         isbuyList.Clear();
         // The save writes "\r\n", so splitting on '\n' leaves an empty last entry, which the blank
         // check skips.
-        string[] btArray = File.ReadAllText(filePath, Encoding.Default).Split('\n');
-        foreach (string pos in btArray)
+        string[] lines = File.ReadAllText(filePath, Encoding.Default).Split('\n');
+        foreach (string line in lines)
         {
-            string[] items = pos.Split(',');
+            string[] items = line.Split(',');
             if (items[0] != "")
             {
-                string st = items[0];
-                int num = int.Parse(items[1]);
-                string na = items[2];
-                int stt = int.Parse(items[3]);
-                int we = int.Parse(items[4]);
-                string effe = items[5];
-                Card PC = new Card(st, num, na, stt, we, effe);
-                tradeList.Add(PC);//对象加入容器
+                string cardType = items[0];
+                int id = int.Parse(items[1]);
+                string cardName = items[2];
+                int star = int.Parse(items[3]);
+                int weight = int.Parse(items[4]);
+                string cardEffect = items[5];
+                Card card = new Card(cardType, id, cardName, star, weight, cardEffect);
+                tradeList.Add(card);//对象加入容器
                 isbuyList.Add(int.Parse(items[6]));
             }
         }
@@ -750,21 +750,21 @@ public class Btn_Event : MonoBehaviour {
     public void GetPlayerCards()
     {
         string CSVPath_1 = Application.dataPath + "/playerCards.csv";
-        string[] btArray = File.ReadAllText(CSVPath_1, Encoding.Default).Split('\n');
-        foreach (string pos in btArray)
+        string[] lines = File.ReadAllText(CSVPath_1, Encoding.Default).Split('\n');
+        foreach (string line in lines)
         {
-            string[] items = pos.TrimEnd('\r').Split(',');
+            string[] items = line.TrimEnd('\r').Split(',');
             // Lines starting with "#" are treated as comments and skipped, as are blank lines.
             if ((items[0] != "#") && (items[0] != ""))
             {
-                string st = items[0];
-                int num = int.Parse(items[1]);
-                string na = items[2];
-                int stt = int.Parse(items[3]);
-                int we = int.Parse(items[4]);
-                string effe = items[5];
-                Card PC = new Card(st, num, na, stt, we, effe);
-                playerCards.Add(PC);//对象加入容器
+                string cardType = items[0];
+                int id = int.Parse(items[1]);
+                string cardName = items[2];
+                int star = int.Parse(items[3]);
+                int weight = int.Parse(items[4]);
+                string cardEffect = items[5];
+                Card card = new Card(cardType, id, cardName, star, weight, cardEffect);
+                playerCards.Add(card);//对象加入容器
             }
         }
     }

@@ -110,17 +110,17 @@ public class CardTesk : MonoBehaviour
         // empty, such as after a trailing newline, is skipped.
         foreach (string tempRecord in tempRecords)
         {
-            string[] strRois = tempRecord.TrimEnd('\r').Split(',');
-            if (strRois[0] != "")
+            string[] items = tempRecord.TrimEnd('\r').Split(',');
+            if (items[0] != "")
             {
-                string _cardType = strRois[0];
+                string _cardType = items[0];
                 // Every kept row needs at least six comma-separated fields with numbers in fields
                 // 2, 4 and 5, or the parse or index throws.
-                int _id = int.Parse(strRois[1]);
-                string _cardName = strRois[2];
-                int _star = int.Parse(strRois[3]);
-                int _weight = int.Parse(strRois[4]);
-                string _cardEffect = strRois[5];
+                int _id = int.Parse(items[1]);
+                string _cardName = items[2];
+                int _star = int.Parse(items[3]);
+                int _weight = int.Parse(items[4]);
+                string _cardEffect = items[5];
 
                 Card _card = new Card(_cardType, _id, _cardName, _star, _weight, _cardEffect);
                 playerCards.Add(_card);

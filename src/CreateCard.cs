@@ -1572,7 +1572,7 @@ public class CreateCard : MonoBehaviour
     public void GetPlayerCards()
     {
         
-        // Each row is type,id,name,star,energy,effect. Rows with an empty first field, such as the
+        // Each row is type,id,name,star,weight,effect. Rows with an empty first field, such as the
         // one after a trailing newline, are skipped.
         string[] data = File.ReadAllText(Application.dataPath + "/playerCards.csv",System.Text.Encoding.Default).Split('\n');
         for (int i = 0; i < data.Length; i++)
@@ -1586,11 +1586,9 @@ public class CreateCard : MonoBehaviour
                 int id = int.Parse(str[1]);
                 string cardName = str[2];
                 int star = int.Parse(str[3]);
-                // This local shadows the energy field. It sets only the card's cost, not the
-                // player's energy.
-                int energy = int.Parse(str[4]);
+                int weight = int.Parse(str[4]);
                 string cardEffect = str[5];
-                Card thisCard = new Card(cardType, id, cardName, star, energy, cardEffect);
+                Card thisCard = new Card(cardType, id, cardName, star, weight, cardEffect);
                 playerCards.Add(thisCard);
                 
             }

@@ -79,18 +79,18 @@ public class event_Control : MonoBehaviour
     public void GetCsv()
     {
         //进行文件读取
-        string[] L = File.ReadAllText(Application.dataPath + "/" + "event.csv", System.Text.Encoding.Default).Split('\n');
-        foreach (string item in L)
+        string[] lines = File.ReadAllText(Application.dataPath + "/" + "event.csv", System.Text.Encoding.Default).Split('\n');
+        foreach (string item in lines)
         {
-            string[] lol = item.Split(',');
+            string[] items = item.Split(',');
             // Lines starting with # are skipped, and so are blank lines, including the empty piece
             // after the final line break.
-            if (lol[0] == "#" || lol[0] == "")
+            if (items[0] == "#" || items[0] == "")
                 continue;
             // Lines written by SaveCSV end in \r\n, so the second field keeps a trailing \r, which
             // int.Parse accepts as whitespace. Entries are appended to whatever myList already
             // holds.
-            myList.Add(new KeyValuePair<int, int>(int.Parse(lol[0]), int.Parse(lol[1])));
+            myList.Add(new KeyValuePair<int, int>(int.Parse(items[0]), int.Parse(items[1])));
         }
     }
 

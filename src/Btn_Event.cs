@@ -204,7 +204,7 @@ public class Btn_Event : MonoBehaviour {
     public void SaveShanDian(string CSVPath) 
     {
         StringBuilder sb = new StringBuilder();
-        int[] a = {1,1,1};
+        int[] isbuy = {1,1,1};
         for (int i = 0; i < 3; i++)
         {
             // The flag depends on an exact Vector3 match with the scale set in Event_3. If that
@@ -212,9 +212,9 @@ public class Btn_Event : MonoBehaviour {
             if (GameObject.Find("Canvas/Event-商店/" + i).GetComponent<RectTransform>().localScale != new Vector3(0.15f,0.15f,1))
             {
                 Debug.Log("大小："+ GameObject.Find("Canvas/Event-商店/" + i).GetComponent<RectTransform>().localScale);
-                a[i] = 0;
+                isbuy[i] = 0;
             }
-            sb.Append(tradeList[i].cardType + "," + tradeList[i].id + "," + tradeList[i].cardName + "," + tradeList[i].star + "," + tradeList[i].weight + "," + tradeList[i].cardEffect+","+a[i]);
+            sb.Append(tradeList[i].cardType + "," + tradeList[i].id + "," + tradeList[i].cardName + "," + tradeList[i].star + "," + tradeList[i].weight + "," + tradeList[i].cardEffect+","+isbuy[i]);
             sb.Append("\r\n");
         }
         //使用FileStream打开文件
@@ -307,9 +307,9 @@ public class Btn_Event : MonoBehaviour {
         int n = 0;
         // n stops at the first entry with the same name and star. If nothing matches, it ends at
         // cardList.Count.
-        foreach (Card BE in cardList)
+        foreach (Card tableCard in cardList)
         {
-            if (BE.cardName == playerCards[num].cardName && BE.star == playerCards[num].star)
+            if (tableCard.cardName == playerCards[num].cardName && tableCard.star == playerCards[num].star)
             {
                 break;
             }
@@ -347,12 +347,12 @@ public class Btn_Event : MonoBehaviour {
             }
         }
         GameObject.Find("Canvas/Event-升星池/Scroll View/Viewport/Content").GetComponent<RectTransform>().sizeDelta = new Vector2(0, line * 95);
-        int clt_lin = -1;   //排数
+        int row = -1;   //排数
         for (int i = 0; i < playerCards.Count; i++)
         {
             if (i % 6 == 0)
             {
-                clt_lin += 1;
+                row += 1;
             }
             Vector3 position = Vector3.zero;
             // Rows are 95 apart and centred on the panel. With 2 rows, the top row is at y = (1 -
@@ -360,11 +360,11 @@ public class Btn_Event : MonoBehaviour {
             // at 95. Columns start at x = -180 and step 72.
             if (line % 2 == 0)
             {
-                position = new Vector3(-180 + 72 * (i % 6), (line / 2 - 0.5f) * 95 -95* clt_lin, 0);
+                position = new Vector3(-180 + 72 * (i % 6), (line / 2 - 0.5f) * 95 -95* row, 0);
             }
             else
             {
-                position = new Vector3(-180 + 72 * (i % 6), (line - 1) / 2 * 95 - 95 * clt_lin, 0);
+                position = new Vector3(-180 + 72 * (i % 6), (line - 1) / 2 * 95 - 95 * row, 0);
             }
             cardArray[i] = Instantiate(cardPrefab, position, Quaternion.identity);
             cardArray[i].transform.localScale = new Vector3(0.09f, 0.09f, 1);
@@ -482,21 +482,21 @@ public class Btn_Event : MonoBehaviour {
             }
         }
         GameObject.Find("Canvas/Event-焚场/Scroll View/Viewport/Content").GetComponent<RectTransform>().sizeDelta = new Vector2(0, line * 95);
-        int clt_lin = -1;   //排数
+        int row = -1;   //排数
         for (int i = 0; i < playerCards.Count; i++)
         {
             if (i % 6 == 0)
             {
-                clt_lin += 1;
+                row += 1;
             }
             Vector3 position = Vector3.zero;
             if (line % 2 == 0)
             {
-                position = new Vector3(-180 + 72 * (i % 6), (line / 2 - 0.5f) * 95 - 95 * clt_lin, 0);
+                position = new Vector3(-180 + 72 * (i % 6), (line / 2 - 0.5f) * 95 - 95 * row, 0);
             }
             else
             {
-                position = new Vector3(-180 + 72 * (i % 6), (line - 1) / 2 * 95 - 95 * clt_lin, 0);
+                position = new Vector3(-180 + 72 * (i % 6), (line - 1) / 2 * 95 - 95 * row, 0);
             }
             cardArray[i] = Instantiate(cardPrefab, position, Quaternion.identity);
             cardArray[i].transform.localScale = new Vector3(0.09f, 0.09f, 1);
@@ -558,12 +558,12 @@ public class Btn_Event : MonoBehaviour {
             // total is 10, and a roll of 7 passes 5 and stops at 8, so the second card is picked.
             int Random_Num = UnityEngine.Random.Range(1, GetTotalWeight() + 1);
             int nownum = 0;
-            foreach (Card BE in cardList)
+            foreach (Card tableCard in cardList)
             {
-                nownum += BE.weight;
+                nownum += tableCard.weight;
                 if (Random_Num <= nownum)
                 {
-                    boxList.Add(BE);
+                    boxList.Add(tableCard);
                     break;
                 }
             }
@@ -648,12 +648,12 @@ public class Btn_Event : MonoBehaviour {
             {
                 int Random_Num = UnityEngine.Random.Range(1, GetTotalWeight() + 1);
                 int nownum = 0;
-                foreach (Card BE in cardList)
+                foreach (Card tableCard in cardList)
                 {
-                    nownum += BE.weight;
+                    nownum += tableCard.weight;
                     if (Random_Num <= nownum)
                     {
-                        tradeList.Add(BE);
+                        tradeList.Add(tableCard);
                         break;
                     }
                 }
@@ -717,9 +717,9 @@ public class Btn_Event : MonoBehaviour {
     public int GetTotalWeight()
     {
         int num = 0;
-        foreach (Card BE in cardList)
+        foreach (Card tableCard in cardList)
         {
-            num += BE.weight;
+            num += tableCard.weight;
         }
         return num;
     }

@@ -73,10 +73,10 @@ public class CreateCard : MonoBehaviour
         {
             if (Input.GetMouseButtonDown(0))
             {
-                PointerEventData pd2 = new PointerEventData(EventSystem.current);
-                pd2.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+                PointerEventData eventData = new PointerEventData(EventSystem.current);
+                eventData.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
                 List<RaycastResult> results = new List<RaycastResult>();
-                EventSystem.current.RaycastAll(pd2, results);
+                EventSystem.current.RaycastAll(eventData, results);
                 // A hit on a card is a child two levels below the card root, so parent.parent is
                 // the card root. Its name is the card's index in myCards, as set by createCards
                 // and ChouCards. A hit with no card of that name in cardPool is not a hand card.
@@ -1168,19 +1168,19 @@ public class CreateCard : MonoBehaviour
         // shown here is only a visual that flies to the deck spot and is then destroyed.
         playerCards.Add(cardList[54]);
         Vector3 position = new Vector3(0, 0, 0);
-        GameObject instence1 = Instantiate(cardPrefab, position, Quaternion.identity);
-        instence1.transform.localScale = new Vector3(0.15f, 0.15f, 1);
-        instence1.transform.SetParent(GameObject.Find("Canvas/捣蛋和诅咒").transform, false);
+        GameObject card = Instantiate(cardPrefab, position, Quaternion.identity);
+        card.transform.localScale = new Vector3(0.15f, 0.15f, 1);
+        card.transform.SetParent(GameObject.Find("Canvas/捣蛋和诅咒").transform, false);
         // desDanger finds this card by name, so the name and the path there must stay in step.
-        instence1.name = "致命武器";
-        instence1.transform.Find("Front").GetComponent<Image>().sprite = Resources.Load<Sprite>("Card_image/Special_9");
-        instence1.transform.Find("Front/Text-Type").GetComponent<Text>().text = "特殊效果";
-        instence1.transform.Find("Front/Energy").GetComponent<Image>().sprite = Resources.Load<Sprite>("pic/Energy_2");
-        instence1.transform.Find("Front/Text-Name").GetComponent<Text>().text = "诅咒牌";
-        instence1.transform.Find("Front/Text-Effect").GetComponent<Text>().text = "对自己造成2点伤害";
-        instence1.transform.Find("Front/Star").GetComponent<Image>().sprite = Resources.Load<Sprite>("Card_image/Star_" + 0);
-        instence1.transform.DOLocalMove(new Vector3(200, -177, 0), 1.4f);
-        instence1.transform.DOScale(Vector3.zero, 1.4f);
+        card.name = "致命武器";
+        card.transform.Find("Front").GetComponent<Image>().sprite = Resources.Load<Sprite>("Card_image/Special_9");
+        card.transform.Find("Front/Text-Type").GetComponent<Text>().text = "特殊效果";
+        card.transform.Find("Front/Energy").GetComponent<Image>().sprite = Resources.Load<Sprite>("pic/Energy_2");
+        card.transform.Find("Front/Text-Name").GetComponent<Text>().text = "诅咒牌";
+        card.transform.Find("Front/Text-Effect").GetComponent<Text>().text = "对自己造成2点伤害";
+        card.transform.Find("Front/Star").GetComponent<Image>().sprite = Resources.Load<Sprite>("Card_image/Star_" + 0);
+        card.transform.DOLocalMove(new Vector3(200, -177, 0), 1.4f);
+        card.transform.DOScale(Vector3.zero, 1.4f);
         Invoke("desDanger", 1.4f);
     }
     public void desDanger()
@@ -1193,18 +1193,18 @@ public class CreateCard : MonoBehaviour
         // of the AllCards list.
         playerCards.Add(cardList[53]);
         Vector3 position = new Vector3(0, 0, 0);
-        GameObject instence1 = Instantiate(cardPrefab, position, Quaternion.identity);
-        instence1.transform.localScale = new Vector3(0.15f, 0.15f, 1);
-        instence1.transform.SetParent(GameObject.Find("Canvas/捣蛋和诅咒").transform, false);
-        instence1.name = "恶作剧";
-        instence1.transform.Find("Front").GetComponent<Image>().sprite = Resources.Load<Sprite>("Card_image/Special_8");
-        instence1.transform.Find("Front/Text-Type").GetComponent<Text>().text = "特殊效果";
-        instence1.transform.Find("Front/Energy").GetComponent<Image>().sprite = Resources.Load<Sprite>("pic/Energy_2");
-        instence1.transform.Find("Front/Text-Name").GetComponent<Text>().text = "捣蛋牌";
-        instence1.transform.Find("Front/Text-Effect").GetComponent<Text>().text = "无任何效果";
-        instence1.transform.Find("Front/Star").GetComponent<Image>().sprite = Resources.Load<Sprite>("Card_image/Star_" + 0);
-        instence1.transform.DOLocalMove(new Vector3(200, -177, 0), 1.4f);
-        instence1.transform.DOScale(Vector3.zero, 1.4f);
+        GameObject card = Instantiate(cardPrefab, position, Quaternion.identity);
+        card.transform.localScale = new Vector3(0.15f, 0.15f, 1);
+        card.transform.SetParent(GameObject.Find("Canvas/捣蛋和诅咒").transform, false);
+        card.name = "恶作剧";
+        card.transform.Find("Front").GetComponent<Image>().sprite = Resources.Load<Sprite>("Card_image/Special_8");
+        card.transform.Find("Front/Text-Type").GetComponent<Text>().text = "特殊效果";
+        card.transform.Find("Front/Energy").GetComponent<Image>().sprite = Resources.Load<Sprite>("pic/Energy_2");
+        card.transform.Find("Front/Text-Name").GetComponent<Text>().text = "捣蛋牌";
+        card.transform.Find("Front/Text-Effect").GetComponent<Text>().text = "无任何效果";
+        card.transform.Find("Front/Star").GetComponent<Image>().sprite = Resources.Load<Sprite>("Card_image/Star_" + 0);
+        card.transform.DOLocalMove(new Vector3(200, -177, 0), 1.4f);
+        card.transform.DOScale(Vector3.zero, 1.4f);
         Invoke("desTrick", 1.4f);
     }
     public void desTrick()
@@ -1212,13 +1212,13 @@ public class CreateCard : MonoBehaviour
         Destroy(GameObject.Find("Canvas/捣蛋和诅咒/恶作剧"));
         
     }
-    public void ChouCards(int num2)
+    public void ChouCards(int count)
     {
         List<Card> thisTurnCards = new List<Card>();
         GameObject[] go = new GameObject[handCard];
         GameObject parentObject = GameObject.Find("Canvas/cardPool");
 
-        for (int i = 0; i < num2; i++)
+        for (int i = 0; i < count; i++)
         {
             // Draws are made with replacement and the deck is never reduced, so one card can show
             // up several times in a hand. playerCards must not be empty, or the index lookup

@@ -37,7 +37,7 @@ public class DragCard : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 
         // Depends on the prefab layout: child 1 holds category at 0, name at 1 and star sprite at
         // 3.
-        string name = transform.GetChild(1).GetChild(1).GetComponent<Text>().text;//name名字
+        string cardName = transform.GetChild(1).GetChild(1).GetComponent<Text>().text;//name名字
         string starName = transform.GetChild(1).GetChild(3).GetComponent<Image>().sprite.name;//卡片星级
         string category = transform.GetChild(1).GetChild(0).GetComponent<Text>().text;//卡片分类
         // Any sprite name other than Star_0 to Star_3 leaves the star at 0.
@@ -83,40 +83,40 @@ public class DragCard : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
             // The card is destroyed at once; the calls below run this frame, before the object is
             // actually removed.
             CardDisAppear();//卡牌消失
-            GameObject.Find("FaPai").GetComponent<CreateCard>().IsFuZ(name, star);//执行复制
+            GameObject.Find("FaPai").GetComponent<CreateCard>().IsFuZ(cardName, star);//执行复制
 
             // With that screen open, each play also goes through IsNuoHuo; the listed names skip
             // playerAttack and only re-sort.
             if (CreateCard.isNuoHuo == 1)//诺荷的界面已经打开，开启说明和呢荷独立
             {
-                if (name == "普通攻击" || name == "殉道之剑" || name == "处决" || name == "回光" || name == "吸血" || name == "穿刺攻击" || name == "法杖" || name == "恶作剧" || name == "致命武器" || name == "运气")
+                if (cardName == "普通攻击" || cardName == "殉道之剑" || cardName == "处决" || cardName == "回光" || cardName == "吸血" || cardName == "穿刺攻击" || cardName == "法杖" || cardName == "恶作剧" || cardName == "致命武器" || cardName == "运气")
                 {
-                    GameObject.Find("FaPai").GetComponent<CreateCard>().IsNuoHuo(name, star);//诺荷执行
+                    GameObject.Find("FaPai").GetComponent<CreateCard>().IsNuoHuo(cardName, star);//诺荷执行
                     GameObject.Find("FaPai").GetComponent<CreateCard>().PaiXu();//开始排序，发牌
 
                 }
-                else if (name == "抽卡")
+                else if (cardName == "抽卡")
                 {
-                    GameObject.Find("FaPai").GetComponent<CreateCard>().IsNuoHuo(name, star);//诺荷执行
-                    GameObject.Find("FaPai").GetComponent<CreateCard>().playerAttack(name, star);//卡牌能力发动
+                    GameObject.Find("FaPai").GetComponent<CreateCard>().IsNuoHuo(cardName, star);//诺荷执行
+                    GameObject.Find("FaPai").GetComponent<CreateCard>().playerAttack(cardName, star);//卡牌能力发动
                 }
                 else
                 {
-                    GameObject.Find("FaPai").GetComponent<CreateCard>().IsNuoHuo(name, star);//诺荷执行
-                    GameObject.Find("FaPai").GetComponent<CreateCard>().playerAttack(name, star);//卡牌能力发动
+                    GameObject.Find("FaPai").GetComponent<CreateCard>().IsNuoHuo(cardName, star);//诺荷执行
+                    GameObject.Find("FaPai").GetComponent<CreateCard>().playerAttack(cardName, star);//卡牌能力发动
                     GameObject.Find("FaPai").GetComponent<CreateCard>().PaiXu();//开始排序，发牌
                 }
             }
             else
             {
                 // A draw card skips PaiXu, unlike every other card.
-                if (name == "抽卡")
+                if (cardName == "抽卡")
                 {
-                    GameObject.Find("FaPai").GetComponent<CreateCard>().playerAttack(name, star);//卡牌能力发动
+                    GameObject.Find("FaPai").GetComponent<CreateCard>().playerAttack(cardName, star);//卡牌能力发动
                 }
                 else
                 {
-                    GameObject.Find("FaPai").GetComponent<CreateCard>().playerAttack(name, star);//卡牌能力发动
+                    GameObject.Find("FaPai").GetComponent<CreateCard>().playerAttack(cardName, star);//卡牌能力发动
                     GameObject.Find("FaPai").GetComponent<CreateCard>().PaiXu();//开始排序，发牌
                 }
             }

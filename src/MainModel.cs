@@ -367,18 +367,18 @@ public class MainModel : MonoBehaviour
         string[] allStr = File.ReadAllText(Application.dataPath + "/event.csv", Encoding.Default).Split('\n');
         foreach (string str in allStr)
         {
-            bool yn;//用来判断是否为空的
+            bool isEmpty;//用来判断是否为空的
             string[] arr = str.Split(',');
             if (arr[0] == "#" || arr[0] == "")
             {
-                yn = true;
+                isEmpty = true;
             }
             else
             {
-                yn = false;
+                isEmpty = false;
             }
 
-            if (yn == false)
+            if (isEmpty == false)
             {
                 myEvent tempEvent = new myEvent();
                 tempEvent.key = int.Parse(arr[0]);

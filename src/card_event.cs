@@ -78,9 +78,9 @@ public class card_event : MonoBehaviour
         {
             // Cards are spaced 2.857 units apart starting at x = -10, so the eighth card sits at
             // about x = 10.
-            Vector3 obj = new Vector3(-10+i*2.857f, -5, 0);
+            Vector3 position = new Vector3(-10+i*2.857f, -5, 0);
             
-            card[i] = Instantiate(Resources.Load<GameObject>("card"), obj, Quaternion.identity);
+            card[i] = Instantiate(Resources.Load<GameObject>("card"), position, Quaternion.identity);
             card[i].GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Graphics/"+ (CardType)playerList[i].Key + "_0" + playerList[i].Value);
             // Higher indexes draw on top, so overlapping cards stack from left to right.
             card[i].GetComponent<SpriteRenderer>().sortingOrder = i + 1;
@@ -117,9 +117,9 @@ public class card_event : MonoBehaviour
         // Only mycard objects are created, so mycard must already match playerList.Count.
         for (int i = 0; i < mycard; i++)
         {
-            Vector3 obj = new Vector3(-10 + i * 2.857f, -5, 0);
+            Vector3 position = new Vector3(-10 + i * 2.857f, -5, 0);
 
-            card[i] = Instantiate(Resources.Load<GameObject>("card"), obj, Quaternion.identity);
+            card[i] = Instantiate(Resources.Load<GameObject>("card"), position, Quaternion.identity);
             card[i].GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Graphics/" + (CardType)playerList[i].Key + "_0" + playerList[i].Value);
             card[i].GetComponent<SpriteRenderer>().sortingOrder = i + 1;
             card[i].name = i.ToString();

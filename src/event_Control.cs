@@ -41,11 +41,11 @@ public class event_Control : MonoBehaviour
     {
         // Both the pool object and the id come from the name of this object's parent, which must
         // parse as an int.
-        GameObject gameObject = GameObject.Find("Canvas/eventPool/" + transform.parent.name);
+        GameObject eventObject = GameObject.Find("Canvas/eventPool/" + transform.parent.name);
 
         // The position is captured before the object is destroyed so that the replacement event
         // can take its place.
-        Vector3 newPos = gameObject.transform.position;
+        Vector3 newPos = eventObject.transform.position;
         int id = int.Parse(transform.parent.name);
 
         //逻辑层：将Event表的数据进行移除
@@ -62,7 +62,7 @@ public class event_Control : MonoBehaviour
         {
             Destroy(GameObject.Find("Canvas/Event-宝箱/0"));
         }
-        Destroy(gameObject);
+        Destroy(eventObject);
         //选取完且销毁后当前“事件池”中剩余第三个事件转移到被销毁事件的位置
         if (MainModel.Data.eventList.Count >= 3)//数量够用，重定位
         {

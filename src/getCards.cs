@@ -60,18 +60,18 @@ public class getCards : MonoBehaviour ,IPointerEnterHandler,IPointerExitHandler
             }
             
             //实例化对应属性的卡牌预制体
-            Vector3 obj=new Vector3(-38f, 110f, 0f);
+            Vector3 position=new Vector3(-38f, 110f, 0f);
             // The first five cards form a row at y 110 and the other four a row at y 0, 80 units
             // apart from x -38; card 6, for instance, lands at (42, 0).
             if (i < 5)
             {
-                obj = new Vector3(-38 + 80 * i, 110f, 0f);
+                position = new Vector3(-38 + 80 * i, 110f, 0f);
             }
             else
             {
-                obj= new Vector3(-38 + 80 * (i-5), 0f, 0f);
+                position= new Vector3(-38 + 80 * (i-5), 0f, 0f);
             }
-            card[i] = Instantiate(cardPrefab, obj, Quaternion.identity);
+            card[i] = Instantiate(cardPrefab, position, Quaternion.identity);
             card[i].transform.localScale = new Vector3(0.1f, 0.1f, 1);
             // With worldPositionStays false the spawn position becomes the card's local position
             // under the canvas.

@@ -325,7 +325,7 @@ public class Btn_Event : MonoBehaviour {
         GameObject.Find("Canvas/Event-升星池/Scroll View/Selected/" + num + "/Front/Star").GetComponent<Image>().sprite = Resources.Load<Sprite>("Card_image/" + "Star_" + playerCards[num].star);
         // The card goes back under Content so that later lookups by index name find it again.
         GameObject.Find("Canvas/Event-升星池/Scroll View/Selected").transform.GetChild(0).SetParent(GameObject.Find("Canvas/Event-升星池/Scroll View/Viewport/Content").transform, true);
-        string CSVPath_2 = Application.dataPath + "/playerCards.csv"; ;
+        string CSVPath_2 = Application.dataPath + "/playerCards.csv";
         SavePlayer(CSVPath_2);
     }
 

@@ -36,7 +36,6 @@ public class Btn_buy1 : MonoBehaviour
     }
     public void buy1()
     {
-        string eventName = GameObject.Find("Canvas/记录/theEvent").GetComponent<Text>().text; 
         // A price label of "0" skips the coin charge entirely.
         if (GameObject.Find("Canvas/Event-商店/Btn-1/Text").GetComponent<Text>().text != "0")
         {
@@ -55,7 +54,7 @@ public class Btn_buy1 : MonoBehaviour
     //延时触发函数
     public void usingBuy()
     {
-        string eventName = GameObject.Find("Canvas/记录/theEvent").GetComponent<Text>().text; ;
+        string eventName = GameObject.Find("Canvas/记录/theEvent").GetComponent<Text>().text;
         // The event key shown in theEvent picks the pool entry whose Btn_Event does the purchase.
         GameObject.Find("Canvas/eventPool/" + eventName + "/btn_Event").GetComponent<Btn_Event>().buyCards_1();//执行购买
     }

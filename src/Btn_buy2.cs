@@ -15,7 +15,6 @@ public class Btn_buy2 : MonoBehaviour
     }
     public void buy2()
     {
-        string eventName = GameObject.Find("Canvas/记录/theEvent").GetComponent<Text>().text; 
         // The coin charge is skipped when the price reads "0".
         if (GameObject.Find("Canvas/Event-商店/Btn-2/Text").GetComponent<Text>().text != "0")
         {

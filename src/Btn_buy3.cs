@@ -15,7 +15,6 @@ public class Btn_buy3 : MonoBehaviour
     }
     public void buy3()
     {
-        string eventName = GameObject.Find("Canvas/记录/theEvent").GetComponent<Text>().text; ;
         // A price of "0" means no coins are deducted.
         if (GameObject.Find("Canvas/Event-商店/Btn-3/Text").GetComponent<Text>().text != "0")
         {
@@ -33,7 +32,7 @@ public class Btn_buy3 : MonoBehaviour
     //延时触发函数 
     public void usingBuy()
     {
-        string eventName = GameObject.Find("Canvas/记录/theEvent").GetComponent<Text>().text; ;
+        string eventName = GameObject.Find("Canvas/记录/theEvent").GetComponent<Text>().text;
         // Resolves the active event from the theEvent label, then buys card 3.
         GameObject.Find("Canvas/eventPool/" + eventName + "/btn_Event").GetComponent<Btn_Event>().buyCards_3();//执行购买
     }

@@ -387,7 +387,6 @@ public class CreateCard : MonoBehaviour
     {
         GameObject.Find("Canvas/Text-减血").GetComponent<Text>().text = "";
         GameObject.Find("Canvas/Text-减血").transform.localPosition = new Vector3(84, -188, 0);
-        return;
     }
     public void shieldAnim()
     {
@@ -500,7 +499,7 @@ public class CreateCard : MonoBehaviour
                     // The execute card deals its larger hit only when the boss is at or below a
                     // star-scaled share of its maximum: 10, 20 or 30 percent. Example: 9 of 50 at
                     // star 2 is 0.18, so it deals 10.
-                    if (((float)bossHealthPoint / (float)bossHealthMax) <= 0.1)
+                    if (((float)bossHealthPoint / bossHealthMax) <= 0.1)
                     {
                         bossHealthPoint -= 5;
                         GameObject.Find("Canvas/Text-怪物减血").GetComponent<Text>().text = "-5";
@@ -514,7 +513,7 @@ public class CreateCard : MonoBehaviour
                 }
                 else if (star == 2)
                 {
-                    if (((float)bossHealthPoint / (float)bossHealthMax) <= 0.2)
+                    if (((float)bossHealthPoint / bossHealthMax) <= 0.2)
                     {
                         bossHealthPoint -= 10;
                         GameObject.Find("Canvas/Text-怪物减血").GetComponent<Text>().text = "-10";
@@ -528,7 +527,7 @@ public class CreateCard : MonoBehaviour
                 }
                 else if (star == 3)
                 {
-                    if (((float)bossHealthPoint / (float)bossHealthMax) <= 0.3)
+                    if (((float)bossHealthPoint / bossHealthMax) <= 0.3)
                     {
                         bossHealthPoint -= 15;
                         GameObject.Find("Canvas/Text-怪物减血").GetComponent<Text>().text = "-15";
@@ -620,15 +619,15 @@ public class CreateCard : MonoBehaviour
                 shieldAnim();
                 if (star == 1)
                 {
-                    myshield += +1;
+                    myshield += 1;
                 }
                 else if (star == 2)
                 {
-                    myshield += +2;
+                    myshield += 2;
                 }
                 else if (star == 3)
                 {
-                    myshield += +3;
+                    myshield += 3;
                 }
                 myEnergy -= 1;
             }
@@ -678,19 +677,19 @@ public class CreateCard : MonoBehaviour
             {
                 if (star == 1)
                 {
-                    healthPoint += +3;
+                    healthPoint += 3;
                     GameObject.Find("Canvas/Text-减血").GetComponent<Text>().text = "+3";
                 }
                 else if (star == 2)
                 {
 
-                    healthPoint += +5;
+                    healthPoint += 5;
                     GameObject.Find("Canvas/Text-减血").GetComponent<Text>().text = "+5";
                 }
                 else if (star == 3)
                 {
 
-                    healthPoint += +7;
+                    healthPoint += 7;
                     GameObject.Find("Canvas/Text-减血").GetComponent<Text>().text = "+7";
                 }
                 showText();
@@ -700,20 +699,20 @@ public class CreateCard : MonoBehaviour
             {
                 if (star == 1)
                 {
-                    healthPoint += +9;
+                    healthPoint += 9;
                     GameObject.Find("Canvas/Text-减血").GetComponent<Text>().text = "+9";
 
                 }
 
                 else if (star == 2)
                 {
-                    healthPoint += +12;
+                    healthPoint += 12;
                     GameObject.Find("Canvas/Text-减血").GetComponent<Text>().text = "+12";
 
                 }
                 else if (star == 3)
                 {
-                    healthPoint += +15;
+                    healthPoint += 15;
                     GameObject.Find("Canvas/Text-减血").GetComponent<Text>().text = "+15";
 
                 }
@@ -724,20 +723,20 @@ public class CreateCard : MonoBehaviour
             {
                 if (star == 1)
                 {
-                    healthPoint += +5;
+                    healthPoint += 5;
                     GameObject.Find("Canvas/Text-减血").GetComponent<Text>().text = "+5";
 
                 }
 
                 else if (star == 2)
                 {
-                    healthPoint += +9;
+                    healthPoint += 9;
                     GameObject.Find("Canvas/Text-减血").GetComponent<Text>().text = "+9";
 
                 }
                 else if (star == 3)
                 {
-                    healthPoint += +12;
+                    healthPoint += 12;
                     GameObject.Find("Canvas/Text-减血").GetComponent<Text>().text = "+12";
 
                 }
@@ -973,7 +972,7 @@ public class CreateCard : MonoBehaviour
         {
             if (star == 1)
             {
-                if (((float)bossHealthPoint / (float)bossHealthMax) <= 0.1)
+                if (((float)bossHealthPoint / bossHealthMax) <= 0.1)
                 {
                     bossHealthPoint -= 10;
                     GameObject.Find("Canvas/Text-怪物减血").GetComponent<Text>().text = "-10";
@@ -987,7 +986,7 @@ public class CreateCard : MonoBehaviour
             }
             else if (star == 2)
             {
-                if (((float)bossHealthPoint / (float)bossHealthMax) <= 0.2)
+                if (((float)bossHealthPoint / bossHealthMax) <= 0.2)
                 {
                     bossHealthPoint -= 20;
                     GameObject.Find("Canvas/Text-怪物减血").GetComponent<Text>().text = "-20";
@@ -1001,7 +1000,7 @@ public class CreateCard : MonoBehaviour
             }
             else if (star == 3)
             {
-                if (((float)bossHealthPoint / (float)bossHealthMax) <= 0.3)
+                if (((float)bossHealthPoint / bossHealthMax) <= 0.3)
                 {
                     bossHealthPoint -= 30;
                     GameObject.Find("Canvas/Text-怪物减血").GetComponent<Text>().text = "-30";

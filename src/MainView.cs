@@ -14,8 +14,8 @@ public class MainView : MonoBehaviour
         GameObject.Find("Canvas/经验条/Text").GetComponent<UnityEngine.UI.Text>().text = data.Exp.ToString() + "/" + data.ExpMax.ToString();
         // If HealthMax or ExpMax is 0, the float division gives NaN or infinity instead of
         // throwing.
-        GameObject.Find("Canvas/血条/healthBar").GetComponent<UnityEngine.UI.Image>().fillAmount = (float)data.HealthPoint / (float)data.HealthMax;
-        GameObject.Find("Canvas/经验条/expBar").GetComponent<UnityEngine.UI.Image>().fillAmount =(float)data.Exp / (float)data.ExpMax;
+        GameObject.Find("Canvas/血条/healthBar").GetComponent<UnityEngine.UI.Image>().fillAmount = (float)data.HealthPoint / data.HealthMax;
+        GameObject.Find("Canvas/经验条/expBar").GetComponent<UnityEngine.UI.Image>().fillAmount =(float)data.Exp / data.ExpMax;
         GameObject.Find("Canvas/Text-剩余事件").GetComponent<UnityEngine.UI.Text>().text = "剩余事件：" + data.eventList.Count.ToString();
         GameObject.Find("Canvas/Text-剩余怪物").GetComponent<UnityEngine.UI.Text>().text = "剩余：" + data.MonsterCount.ToString();
     }

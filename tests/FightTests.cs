@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 20 to 25: card fights.</summary>
+/// <summary>Card fights.</summary>
 public class FightTests : Play
 {
     const string Pool = "Canvas/cardPool";

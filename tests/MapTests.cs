@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 10 to 19: the event map.</summary>
+/// <summary>The event map.</summary>
 public class MapTests : Play
 {
     const string Stats = "100,4,3,5,20,0,4,1";

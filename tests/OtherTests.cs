@@ -4,7 +4,7 @@ using DG.Tweening;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 26 to 29: the ending, the prototype battle and the other public calls.</summary>
+/// <summary>The ending, the prototype battle and the other public calls.</summary>
 public class OtherTests : Play
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on: card effects, the boss, rewards, rolls, the shop, the upgrade and the prototype.</summary>
+/// <summary>The rules the game rests on: card effects, the boss, rewards, rolls, the shop, the upgrade and the prototype.</summary>
 public class RuleTests : Play
 {
     const string Pool = "Canvas/cardPool";

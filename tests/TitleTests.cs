@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 9: the title and the starting deck.</summary>
+/// <summary>The title and the starting deck.</summary>
 public class TitleTests : Play
 {
     [Fact]

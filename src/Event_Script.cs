@@ -280,7 +280,7 @@ public class Event_Script : MonoBehaviour
     {
         GameObject[] allEvent = new GameObject[eventList.Count];
 
-        GameObject canvas = GameObject.Find("Canvas/eventPool");
+        GameObject eventPool = GameObject.Find("Canvas/eventPool");
 
         for (int i = 0; i < eventList.Count; i++)
         {
@@ -289,7 +289,7 @@ public class Event_Script : MonoBehaviour
             allEvent[i] = Instantiate(eventPrefab, pos, Quaternion.identity);
 
             //把事件设置为eventPool的子物体
-            allEvent[i].transform.SetParent(canvas.transform, false);
+            allEvent[i].transform.SetParent(eventPool.transform, false);
 
             // Objects are named by number so other scripts can find them by the eventPool path.
             allEvent[i].name = eventNameList[i].ToString();//定名字

@@ -68,7 +68,7 @@ public class MainController : MonoBehaviour
     {
         GameObject[] allEvent = new GameObject[MainModel.Data.eventList.Count];
 
-        GameObject canvas = GameObject.Find("Canvas/eventPool");
+        GameObject eventPool = GameObject.Find("Canvas/eventPool");
 
         for (int i = 0; i < MainModel.Data.eventList.Count; i++)
         {
@@ -77,7 +77,7 @@ public class MainController : MonoBehaviour
             allEvent[i] = Instantiate(eventPrefab, pos, Quaternion.identity);
 
             //把事件设置为eventPool的子物体
-            allEvent[i].transform.SetParent(canvas.transform, false);
+            allEvent[i].transform.SetParent(eventPool.transform, false);
 
             // Objects are named by the event key, matching the lookups in Start.
             allEvent[i].name = MainModel.Data.eventList[i].key.ToString();//定名字
